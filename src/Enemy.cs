@@ -1,0 +1,67 @@
+using UnityEngine;
+
+public class Enemy : Entity
+{
+    public GameObject prefMark;
+    bool contactEffecting;
+    GameObject mark;
+
+    float _t;
+    float TT = 0.2f;
+
+    /// <summary>
+    /// The mark is created once per enemy and then only toggled, so pooled reuse does not create
+    /// another one.
+    /// </summary>
+    new void Awake()
+    {
+        base.Awake();
+        mark = Instantiate(prefMark);
+        // With worldPositionStays false, this position is used as a local offset above the enemy's
+        // origin.
+        mark.transform.position = new Vector3(0, 0.502f, 0);
+        mark.transform.rotation = prefMark.transform.rotation;
+        mark.transform.SetParent(transform, false);
+        mark.SetActive(false);
+    }
+    public Vector3 Top()
+    {
+        return transform.position + new Vector3(0, collideer.bounds.size.y / 2, 0);
+    }
+
+    override public void Cleanup()
+    {
+        base.Cleanup();
+        transform.position = Vector3.zero;
+        mark.SetActive(false);
+    }
+
+    public void OnContactHero()
+    {
+        mark.SetActive(true);
+        contactEffecting = true;
+        _t = 0;
+        UtilsAction.Action[] actions = new UtilsAction.Action[] {
+	        new UtilsAction.Move(transform, transform.position - new Vector3(0, 0.15f, 0), 0.2f, UtilsAction.quartEaseIn),
+        	new UtilsAction.Move(transform, transform.position + new Vector3(0, 0.05f, 0), 0.35f, UtilsAction.quadraticOut)
+        };
+        StartCoroutine(UtilsAction.Sequence(actions));
+    }
+    void Update()
+    {
+        if (contactEffecting)
+        {
+            _t += Time.deltaTime;
+            if (_t >= TT)
+            {
+                _t = TT;
+                contactEffecting = false;
+            }
+            _t = Mathf.Min(_t, TT);
+            // A full sine period over TT, so dy goes negative, then positive, and ends near zero.
+            // It is added every frame.
+            float dy = 0.15f * Mathf.Sin(_t * 2 * Mathf.PI / TT + Mathf.PI);
+            transform.position += new Vector3(0, dy, 0);
+        }
+    }
+}

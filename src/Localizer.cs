@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class Localizer : MonoBehaviour
+{
+    public LocalizeSource source;
+    private SystemLanguage language;
+
+    private static Localizer instance;
+
+    /// <summary>
+    /// Sets the static instance; the static Language property throws before any Localizer has
+    /// woken.
+    /// </summary>
+    void Awake()
+    {
+        instance = this;
+        language = Something(Application.systemLanguage);
+        source.Language = language;
+        LocalizeMessageSource.Instance.Language = language;
+    }
+
+    /// <summary>
+    /// Folds the Simplified and Traditional variants into Chinese, so a single set of Chinese
+    /// assets covers all three.
+    /// </summary>
+    static SystemLanguage Something(SystemLanguage lang){
+        return (lang == SystemLanguage.Chinese || lang == SystemLanguage.ChineseSimplified || lang == SystemLanguage.ChineseTraditional) ? SystemLanguage.Chinese: lang;
+    }
+
+    public static SystemLanguage Language
+    {
+        get { return instance.source.Language; }
+        set { 
+			instance.language = Something(value);
+			instance.source.Language = instance.language;
+			LocalizeMessageSource.Instance.Language = instance.language;
+		}
+    }
+}

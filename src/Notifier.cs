@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Has no members, so instances carry no state.
+/// </summary>
+public class Notifier
+{
+    public Notifier()
+    {
+    }
+}
