@@ -261,7 +261,7 @@ public class BattleController : MonoBehaviour
 
     List<Enemy> GetSolidEnemiesWithTargetRowIndex(int targetIdx)
     {
-        EnemyRow targetEnemy = enemies[targetIdx];
+        EnemyRow targetEnemy = this.enemies[targetIdx];
         List<Enemy> enemies = new List<Enemy>();
         if (hero.IsVertical())
         {
@@ -542,7 +542,7 @@ public class BattleController : MonoBehaviour
             hero.Rotate();
         }
 
-        Heyzap.SetBannerVisibility(false);
+        Screw.Heyzap.SetBannerVisibility(false);
     }
 
     public void OnTouch()
@@ -657,7 +657,7 @@ public class BattleController : MonoBehaviour
         Settings.SetGiftPlayCounter(Settings.GetGiftPlayCounter() + 1);
 
         Settings.IncreasePlayCounter();
-        Heyzap.IncreaseIncentivizedCounter();
+        Screw.Heyzap.IncreaseIncentivizedCounter();
 
         audioController.OnEvent(GameEvent.GameOver);
 
@@ -688,10 +688,10 @@ public class BattleController : MonoBehaviour
         if (Billing.ShouldShowAds())
         {
             StartCoroutine(UtilsAction.WaitForRealSeconds(1.2f, ()=> {
-                Heyzap.CountAndShowInterstitial();
+                Screw.Heyzap.CountAndShowInterstitial();
             }));
 
-            Heyzap.SetBannerVisibility(true);
+            Screw.Heyzap.SetBannerVisibility(true);
         }
     }
 
