@@ -94,9 +94,11 @@ public class AudioController : MonoBehaviour {
 			GameSound.PlaySoundEffect(fallAudioSource);
 			break;
 		case GameEvent.HeroJump1:
+		case GameEvent.StepOnEnemy:
 			GameSound.PlaySoundEffect(jumpAudioSource);
 			break;
 		case GameEvent.HeroJump2:
+		case GameEvent.StepPole:
 			GameSound.PlaySoundEffect(jumpAudio2Source);
 			break;
 		case GameEvent.PlayAgainBtnTouch:

@@ -218,7 +218,7 @@ public class BattleController : MonoBehaviour
     /// Pausing is refused while the tutorial is on screen or when not playing; heroDz is cleared so
     /// readers of HeroDz see no motion.
     /// </summary>
-    private void OnRequestPause()
+    public void OnRequestPause()
     {
         if ( this.state == State.PLAYING && tutorCtrl.IsShowing == false)
         {

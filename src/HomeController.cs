@@ -166,7 +166,7 @@ public class HomeController : MonoBehaviour {
 
 		// Cloud models 01 to 06 are each used once, in random order.
 		int[] array = new int[]{1, 2, 3, 4, 5, 6};
-		MathUtils.Shuffle(array);
+		array = MathUtils.Shuffle(array);
 		// Add some clouds
 		for (int i = 0; i < array.Length; i++) {
 			Vector3 cloudPos = GetAddedCloudPos();

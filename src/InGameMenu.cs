@@ -108,5 +108,6 @@ public class InGameMenu : MonoBehaviour {
 	}
 
 	public void OnPauseButtonClicked() {
+		BattleController.Instance.OnRequestPause();
 	}
 }
