@@ -55,7 +55,7 @@ namespace Heyzap
     public delegate void AdDisplayListener(string state, string tag);
 
     // One ad kind's state: fetched or not, and its display listener.
-    class HZAd
+    struct HZAd
     {
         readonly string name;
         readonly bool incentivized;
@@ -118,7 +118,7 @@ namespace Heyzap
 
     public static class HZInterstitialAd
     {
-        static readonly HZAd ad = new HZAd("HZInterstitialAd", false);
+        static HZAd ad = new HZAd("HZInterstitialAd", false);
 
         public static void Fetch() { ad.Fetch(); }
         public static bool IsAvailable() { return ad.IsAvailable(); }
@@ -128,7 +128,7 @@ namespace Heyzap
 
     public static class HZIncentivizedAd
     {
-        static readonly HZAd ad = new HZAd("HZIncentivizedAd", true);
+        static HZAd ad = new HZAd("HZIncentivizedAd", true);
 
         public static void Fetch() { ad.Fetch(); }
         public static bool IsAvailable() { return ad.IsAvailable(); }
