@@ -43,8 +43,6 @@ namespace UnityEngine
 
         public bool isPlaying => states.Exists(s => s.enabled);
 
-        public bool IsPlaying(string name) => this[name]?.enabled == true;
-
         public void AddClip(AnimationClip clip, string newName)
         {
             states.RemoveAll(s => s.name == newName);

@@ -46,6 +46,5 @@ namespace UnityEngine
         static int level;
 
         public static int GetQualityLevel() => level;
-        public static void SetQualityLevel(int index) => level = index;
     }
 }

@@ -23,9 +23,7 @@ namespace UnityEngine
 
         public static void EnableKeyword(string keyword) => keywords.Add(keyword);
         public static void DisableKeyword(string keyword) => keywords.Remove(keyword);
-        public static bool IsKeywordEnabled(string keyword) => keywords.Contains(keyword);
         public static void SetGlobalFloat(string name, float value) => globalFloats[name] = value;
-        public static float GetGlobalFloat(string name) => globalFloats.TryGetValue(name, out float v) ? v : 0;
 
         // For Host.Reset: a fresh start has no global keywords or floats set.
         internal static void ResetGlobals()
@@ -65,7 +63,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) => vectors[name] = value;
         public Color GetColor(string name) => vectors.TryGetValue(name, out Vector4 v) ? v : Color.clear;
         public void SetVector(string name, Vector4 value) => vectors[name] = value;
-        public Vector4 GetVector(string name) => vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero;
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
     }

@@ -15,8 +15,6 @@ namespace UnityEngine
         // Clockwise a, b, c seen from the side the normal points to.
         public Plane(Vector3 a, Vector3 b, Vector3 c) : this(Vector3.Cross(b - a, c - a), a) { }
 
-        public float GetDistanceToPoint(Vector3 p) => Vector3.Dot(normal, p) + distance;
-
         // enter is set even when the hit lies behind the ray (then false is returned).
         public bool Raycast(Ray ray, out float enter)
         {
