@@ -26,7 +26,7 @@ namespace Example
 
         internal static void Make()
         {
-            // Host.Reset destroys them too; then they are made again.
+            // Made once per process: Host.Reset keeps assets.
             if (Screw == null)
             {
                 Host.Asset(Build);
