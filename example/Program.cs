@@ -1,6 +1,8 @@
 // Starts the game from its home screen and plays it by the commands read from standard input (see
 // Commands). Options: --seed N, --language NAME (the device's language), --data FOLDER (where the
-// game keeps its settings; by default a folder kept between runs).
+// game keeps its settings; by default a folder kept between runs). It ends, with the app pause the
+// device sends before an app closes, on `quit`, at the end of input or once the game finishes its
+// activity.
 using System;
 using System.IO;
 using UnityEngine;
@@ -40,11 +42,13 @@ namespace Example
                 {
                     Console.WriteLine("> " + line);
                 }
-                if (!Commands.Run(line))
+                if (!Commands.Run(line) || Host.Finished)
                 {
                     break;
                 }
             }
+            // The device pauses the app before it closes, so the game saves what is pending.
+            Host.ApplicationPause(true);
             return 0;
         }
     }

@@ -70,6 +70,8 @@ namespace Example
             home.dotPanel = UI(canvas, "DotPanel", 83, 1285);
             home.playPanel = UI(canvas, "PlayPanel");
             Btn(home.playPanel, "PlayButton", home.OnPlayBtnTouch);
+            // Transparent, as HomeController's fade in expects.
+            GameUtil.SetAlphaRecursiveUI(home.playPanel, 0);
             GameObject bottom = home.bottomPanel = UI(canvas, "BottomPanel", 0, -700, Width, 200);
             home.soundOnBtn = Btn(bottom, "SoundOnButton", home.OnTouchSoundBtn, -480);
             home.soundOffBtn = Btn(bottom, "SoundOffButton", home.OnTouchSoundBtn, -480);

@@ -56,6 +56,7 @@ public class AudioController : MonoBehaviour {
 			if (timeSmallingBgCounter > TotalTimeSmallingBg) {
 				GameSound.StopAudio(currentBgAudioSource);
 				currentBgAudioSource = nextBgAudioSource;
+				currentBgAudioSource.volume = 1.0f;
 				GameSound.PlayBackgroundMusic(currentBgAudioSource);
 				nextBgAudioSource = null;
 				isBgSmalling = false;

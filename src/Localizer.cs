@@ -9,10 +9,11 @@ public class Localizer : MonoBehaviour
 
     /// <summary>
     /// Sets the static instance; the static Language property throws before any Localizer has
-    /// woken.
+    /// woken. A later copy (the services object of a reloaded scene) keeps the language picked.
     /// </summary>
     void Awake()
     {
+        if (instance != null) return;
         instance = this;
         language = Something(Application.systemLanguage);
         source.Language = language;

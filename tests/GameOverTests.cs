@@ -7,7 +7,7 @@ using System.Linq;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
-using static Game;
+using static GameUnderTest;
 
 public class GameOverTests
 {

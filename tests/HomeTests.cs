@@ -5,7 +5,7 @@ using System.Linq;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
-using static Game;
+using static GameUnderTest;
 
 public class HomeTests
 {
@@ -16,7 +16,9 @@ public class HomeTests
         Do("wait 0.05");
         Assert.True(Rect("FlipLabel").anchoredPosition.x < -1000);
         Assert.Equal(0, GameObject.Find("BottomPanel").transform.localScale.x);
+        Assert.Equal(0, Alpha("PlayButton"));
         Do("wait 3");
+        Assert.Equal(1, Alpha("PlayButton"));
         Assert.Equal(new Vector2(0, 678), Rect("FlipLabel").anchoredPosition);
         Assert.Equal(new Vector2(0, 350), Rect("HippoLabel").anchoredPosition);
         Assert.Equal(1, GameObject.Find("BottomPanel").transform.localScale.x);
@@ -259,7 +261,7 @@ public class HomeTests
         PlayerPrefs.SetInt("_TutorCountKey_", 3);
     }
 
-    // Starts the game again, as Game.Start does, but on the data folder of an earlier run.
+    // Starts the game again, as GameUnderTest.Start does, but on the data folder of an earlier run.
     static void Restart(string folder)
     {
         Start(before: () => Host.Reset(folder));
@@ -268,6 +270,11 @@ public class HomeTests
     static RectTransform Rect(string name)
     {
         return GameObject.Find(name).GetComponent<RectTransform>();
+    }
+
+    static float Alpha(string name)
+    {
+        return GameObject.Find(name).GetComponent<UnityEngine.UI.Image>().color.a;
     }
 
     static AsyncOperation Loader()

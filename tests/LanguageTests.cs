@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Game;
+using static GameUnderTest;
 
 public class LanguageTests
 {
@@ -21,6 +21,11 @@ public class LanguageTests
         Do("click HomeButton", "wait 3", "click Japanese", "pause", "resume", "click PlayButton", "wait 1");
         Assert.True(Printed("無料ギフトの準備ができました！"));
         Assert.Equal("PLAY_AGAIN_Japanese", SpriteOf("PlayAgainLabel"));
+        // The pick outlasts the next return home.
+        Do("click TutorialPanel", "wait 3", "click TutorialPanel", "wait 8", "click HomeButton", "wait 3");
+        Host.Printed.Clear();
+        Do("pause");
+        Assert.True(Printed("無料ギフトの準備ができました！"));
     }
 
     [Fact]
@@ -35,14 +40,17 @@ public class LanguageTests
         Assert.True(Printed("[device] com.mellalin.screw.notification.Notification.cancel(1)"));
     }
 
+    // Through the example's program: once the activity is finished it ends, with the app pause.
     [Fact]
     public void BackOnHome_SchedulesTheNotificationThenFinishes()
     {
         Start(before: () => GiftTaken(1));
-        Do("wait 3", "back");
+        RunExample("wait 3\nback\nwait 1\nscreen\n", "--data", Application.persistentDataPath);
         int scheduled = Host.Printed.FindIndex(l => l.StartsWith(Schedule));
         int finished = Host.Printed.IndexOf("[device] com.mellalin.screw.utils.Utils.finishActivity()");
         Assert.InRange(scheduled, 0, finished - 1);
+        Assert.StartsWith(Schedule, Host.Printed[finished + 1]);
+        Assert.False(Printed("[screen]"));
     }
 
     // No gift taken yet, or the day already over: no countdown, nothing scheduled.

@@ -6,7 +6,7 @@ using System.Reflection;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
-using static Game;
+using static GameUnderTest;
 
 public class RunTests
 {
@@ -231,7 +231,9 @@ public class RunTests
         HashSet<string> heard = new HashSet<string>();
         Action listen = () => heard.UnionWith(Shown("sounds").Split(", "));
         Do("tap");
-        PlayTo(25, listen);
+        PlayTo(32, listen);
+        // Spring follows spring at the first season change: the faded track comes back at full volume.
+        Assert.Equal(1, GameObject.Find(Track(Season.Spring)).GetComponent<AudioSource>().volume);
         Fall(listen);
         Assert.Superset(new HashSet<string> { "jumpAudioSource", "jumpAudio2Source", "coinAudioSource", "fallAudioSource" }, heard);
         Do("wait 3");

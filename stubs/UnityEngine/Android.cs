@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's AndroidJavaObject/AndroidJavaClass (no Android device here): the device.
-// Each call is printed "[device] Class.method(arg1, arg2)" and answers the default of the asked type.
+// Each call is printed "[device] Class.method(arg1, arg2)" and answers the default of the asked type;
+// a finishActivity call finishes the activity (Host.Finished).
 using System;
 using System.Globalization;
 
@@ -32,6 +33,7 @@ namespace UnityEngine
         T Device<T>(string member, object[] args)
         {
             Host.Print("[device] " + className + "." + member + (args == null ? "" : "(" + Join(args) + ")"));
+            Host.Finished |= member == "finishActivity";
             return default(T);
         }
 

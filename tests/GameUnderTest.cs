@@ -12,7 +12,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public static class Game
+public static class GameUnderTest
 {
     static readonly string[] SdkNamespaces = { "Soomla", "Heyzap", "GoogleMobileAds" };
 
@@ -27,6 +27,14 @@ public static class Game
         before?.Invoke();
         Scenes.Register();
         Host.LoadFirstScene();
+    }
+
+    // Runs the example's program on the data folder of args, with input as its standard input.
+    public static void RunExample(string input, params string[] args)
+    {
+        ResetStatics();
+        Console.SetIn(new StringReader(input));
+        Program.Main(args);
     }
 
     public static void Do(params string[] commands)
