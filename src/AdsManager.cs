@@ -94,15 +94,11 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Callbacks are removed before Destroy so the old ad's events no longer reach these handlers;
-    /// a fresh ad is requested at once.
+    /// The shown ad is destroyed and a fresh one requested once it closes (OnInterstitialClosed).
     /// </summary>
     static void ShowAndLoadNewInterstitial()
     {
         interstitialAd.Show();
-        UnregisterCallback(interstitialAd);
-        interstitialAd.Destroy();
-        LoadInterstitial();
     }
 
     static void LoadIncentivized()
@@ -165,9 +161,17 @@ public class AdsManager : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Callbacks are removed before Destroy so the old ad's events no longer reach these handlers.
+    /// </summary>
     static void OnInterstitialClosed(object sender, System.EventArgs args)
     {
-
+        if (sender == interstitialAd)
+        {
+            UnregisterCallback(interstitialAd);
+            interstitialAd.Destroy();
+            LoadInterstitial();
+        }
     }
 
 }

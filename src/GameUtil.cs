@@ -35,7 +35,8 @@ public class GameUtil
 
     /// <summary>
     /// Time advances by smoothDuration per step, not by frame time. With duration 0.5 and
-    /// smoothDuration 0.1 that is 5 steps. smoothDuration must be positive or the loop never ends.
+    /// smoothDuration 0.1 that is 5 steps, and one more step moves back to the start position.
+    /// smoothDuration must be positive or the loop never ends.
     /// </summary>
     static IEnumerator StartSmoothShakeGO(MonoBehaviour ctrl, GameObject obj, float shakeRange, float smoothDuration, float duration)
     {
@@ -56,6 +57,7 @@ public class GameUtil
             // starts.
             yield return new WaitForSeconds(smoothDuration);
         }
+        MoveGO(ctrl, obj, smoothDuration, originalPos);
     }
 
     public static void SmoothShakeGO(MonoBehaviour ctrl, GameObject obj, float shakeRange, float smoothDuration, float duration)
@@ -71,7 +73,7 @@ public class GameUtil
 
     /// <summary>
     /// Every frame jumps to a fresh random offset from the position captured at the start, so
-    /// offsets never accumulate.
+    /// offsets never accumulate; the end puts it back there.
     /// </summary>
     static IEnumerator StartShakeGO(GameObject obj, float shakeRange, float duration)
     {
@@ -89,6 +91,7 @@ public class GameUtil
 
             yield return null;
         }
+        obj.transform.position = originalPos;
     }
 
     static float RandomShakeRange(float range)
@@ -129,7 +132,7 @@ public class GameUtil
             t += Time.deltaTime;
             // Clamping makes the last frame evaluate the ease at exactly 1.
             t = Mathf.Min(duration, t);
-            float angleCounter = Mathf.Min(deltaAngle * easeFunc(t / duration), deltaAngle);
+            float angleCounter = deltaAngle * Mathf.Min(easeFunc(t / duration), 1);
             float da = angleCounter - preAlphaCounter;
 
             preAlphaCounter = angleCounter;

@@ -10,7 +10,7 @@ public class Item : Entity
     float _t;
 
     GameObject fakeShadow;
-    GameObject avatar;
+    public GameObject avatar;
 
     new void Awake()
     {
@@ -77,7 +77,7 @@ public class Item : Entity
 
     public void OnContactHero()
     {
-        // avatar is never assigned in the shown code.
+        // avatar is set on the prefab, as prefShadow is.
         avatar.SetActive(false);
         GetComponent<ParticleSystem>().Play();
     }

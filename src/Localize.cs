@@ -36,7 +36,7 @@ public class Localize : MonoBehaviour
 		SystemLanguage languageType;
 		LocalizedItem localizedItem = source.GetLocalizedItem(termName,out languageType);
 		Image image = GetComponent<Image>() ;
-		if (image != null) {
+		if (image != null && localizedItem != null) {
 			image.sprite = localizedItem.sprite;
 			image.SetNativeSize ();
 		}

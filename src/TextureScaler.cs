@@ -11,29 +11,35 @@ public class TextureScaler : MonoBehaviour {
 	public static Texture2D Scaled (Texture2D src, int width, int height, FilterMode mode = FilterMode.Trilinear)
 	{
 		Rect texR = new Rect (0, 0, width, height);
-		// Leaves the new render texture active. The ReadPixels below depends on that order.
-		DoScale (src, width, height, mode);
+		// Leaves the new render texture active. The ReadPixels below depends on that order; it is
+		// released after.
+		RenderTexture rtt = DoScale (src, width, height, mode);
 
 		//Get rendered data back to a new texture
 		Texture2D result = new Texture2D (width, height, TextureFormat.ARGB32, true);
-		// Reads into the CPU copy only. No Apply here, so the GPU copy is not updated.
+		// Reads into the CPU copy, then Apply uploads it to the GPU copy.
 		result.Resize (width, height);
 		result.ReadPixels (texR, 0, 0, true);
+		result.Apply (true);
+		RenderTexture.active = null;
+		Destroy (rtt);
 		return result;
 	}
 
 	public static void Scale (Texture2D tex, int width, int height, FilterMode mode = FilterMode.Trilinear)
 	{
 		Rect texR = new Rect (0, 0, width, height);
-		DoScale (tex, width, height, mode);
+		RenderTexture rtt = DoScale (tex, width, height, mode);
 
 		//Get rendered data back to a new texture
 		tex.Resize (width, height);
 		tex.ReadPixels (texR, 0, 0, true);
 		tex.Apply (true);
+		RenderTexture.active = null;
+		Destroy (rtt);
 	}
 
-	static void DoScale (Texture2D src, int width, int height, FilterMode fmode)
+	static RenderTexture DoScale (Texture2D src, int width, int height, FilterMode fmode)
 	{
 		//We need the source texture in VRAM because we render with it
 		src.filterMode = fmode;
@@ -54,5 +60,6 @@ public class TextureScaler : MonoBehaviour {
 		// The pixel matrix maps 0..1 to the whole target with y downwards, so this rect fills it
 		// at any size.
 		Graphics.DrawTexture (new Rect (0, 0, 1, 1), src);
+		return rtt;
 	}
 }

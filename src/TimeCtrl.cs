@@ -90,13 +90,14 @@ public class TimeCtrl : MonoBehaviour
 		if(currentGiftType == GiftType.TimeCounter)
 		{
 			PlayerPrefs.SetString(LastGiftTimeKey, DateTime.Now.Ticks.ToString());
-			// Random.Range with ints excludes the max: 75 to 134 coins here, 14 to 18 below.
-			bonusCoin = UnityEngine.Random.Range(TimeCounterBonusCoinMin, TimeCounterBonusCoinMax);
+			// Random.Range with ints excludes its max, hence the + 1: 75 to 135 coins here, 14 to 19
+			// below.
+			bonusCoin = UnityEngine.Random.Range(TimeCounterBonusCoinMin, TimeCounterBonusCoinMax + 1);
 		}
 		else if(currentGiftType == GiftType.PlayCounter)
 		{
 			Settings.SetGiftPlayCounter(0);
-			bonusCoin = UnityEngine.Random.Range(PlayCounterBonusCoinMin, PlayCounterBonusCoinMax);
+			bonusCoin = UnityEngine.Random.Range(PlayCounterBonusCoinMin, PlayCounterBonusCoinMax + 1);
 		}
 
 		return bonusCoin;

@@ -84,6 +84,8 @@ public class TutorCtrl : MonoBehaviour
         lbPanel.SetActive(false);
         Screw.Grayscale.AnimateOut(0.2f);
         isGraying = false;
+        // A gray still waiting out its delay would gray normal play.
+        StopAllCoroutines();
         // After the second prompt the tutorial is off for the rest of this play.
         if (showCount == MaxShowInPlaying)
         {
@@ -93,7 +95,7 @@ public class TutorCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits in scaled time, so it stalls while timeScale is 0.
+    /// Waits in scaled time, so it stalls while timeScale is 0; Hide stops it.
     /// </summary>
     IEnumerator StartGray()
     {

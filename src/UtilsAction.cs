@@ -29,8 +29,8 @@ public class UtilsAction
         EaseFunc ease;
 
         /// <summary>
-        /// Only the y of toPosition is used; x and z keep the target's current values. The fc ease
-        /// is stored but Step always applies quartEaseOut.
+        /// Only the y of toPosition is used; x and z keep the target's current values. Step applies
+        /// the fc ease, or linear when fc is null.
         /// </summary>
         public Move(Transform origin, Vector3 toPosition, float time, EaseFunc fc)
         {
@@ -47,8 +47,8 @@ public class UtilsAction
                 percent += speed * Time.deltaTime;
                 Vector3 pos = target.position;
                 // Lerps from the current y rather than the start y, so the motion compounds each
-                // frame and lands on toPosition.y once percent reaches 1 (quartEaseOut(1) = 1).
-                float y = Mathf.Lerp(target.position.y, toPosition.y, quartEaseOut(percent));
+                // frame and ends on or next to toPosition.y once percent passes 1 (ease(1) = 1).
+                float y = Mathf.Lerp(target.position.y, toPosition.y, ease(percent));
                 target.position = new Vector3(pos.x, y, pos.z);
             }
         }
@@ -57,12 +57,14 @@ public class UtilsAction
     public class Rotate : Action
     {
         Vector3 toAngle;
+        Vector3 angle;
 
         public Rotate(Transform origin, Vector3 toAngle, float time)
         {
             this.speed = 1.0f / time;
             this.target = origin;
             this.toAngle = toAngle;
+            this.angle = origin.localEulerAngles;
         }
 
         public override void Step()
@@ -70,9 +72,11 @@ public class UtilsAction
             if (percent < 1)
             {
                 percent += speed * Time.deltaTime;
-                // Lerps from the current angles each frame, so the motion front-loads and snaps to
-                // toAngle when percent hits 1.
-                target.localEulerAngles = Vector3.Lerp(target.localEulerAngles, toAngle, percent);
+                // Lerps from the running angle each frame, so the motion front-loads and snaps to
+                // toAngle when percent hits 1. It is held here rather than read back from
+                // localEulerAngles, which Unity may normalise into 0..360.
+                angle = Vector3.Lerp(angle, toAngle, percent);
+                target.localEulerAngles = angle;
             }
         }
     }

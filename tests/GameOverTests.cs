@@ -84,8 +84,10 @@ public class GameOverTests
         PlayToGameOver();
         Do("click WatchPanel", "wait 3.5");
         int gift = int.Parse(Shown("GiftCoinText"));
-        Assert.InRange(gift, 75, 134);
+        Assert.InRange(gift, 75, 135);
         Assert.Equal(gift, StoreInventory.GetItemBalance(Coins));
+        // The shake ends where the box came to rest, so the next gift starts from the same place.
+        Assert.InRange(Vector3.Distance(new Vector3(0, 0, 5), GameObject.Find("GiftObject").transform.localPosition), 0, 1e-4f);
 
         // Back on the game over menu, the coins count up over two seconds.
         Do("wait 3");
@@ -140,6 +142,8 @@ public class GameOverTests
         Assert.Equal(won.category.ToString(), Shown("SpinCategory"));
         Assert.Equal(1, StoreInventory.GetItemBalance(won.ID));
         Assert.Equal(20, Settings.GetCoin());
+        SlotMachineCtrl slot = GameObject.Find("SlotMachine").GetComponent<SlotMachineCtrl>();
+        Assert.Equal(Field<Vector3>(slot, "animateToPos"), slot.machineObj.transform.position);
         Do("click SlotPlayButton", "wait 2");
         Assert.True(HeroIs(won.ID));
     }
@@ -217,8 +221,8 @@ public class GameOverTests
             Assert.True(TimeCtrl.CheckGift());
             byTime.Add(TimeCtrl.ConsumeGift());
         }
-        Assert.Equal((75, 134), (byTime.Min(), byTime.Max()));
-        Assert.Equal(Enumerable.Range(14, 5), byPlays.Distinct().Order());
+        Assert.Equal((75, 135), (byTime.Min(), byTime.Max()));
+        Assert.Equal(Enumerable.Range(14, 6), byPlays.Distinct().Order());
     }
 
     [Fact]

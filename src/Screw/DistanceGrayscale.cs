@@ -42,6 +42,7 @@ namespace Screw
 				yield return null;
 			}
 			grayFactor = 1;
+			material.SetFloat("_GrayFactor", grayFactor);
 		}
 	}
 }
