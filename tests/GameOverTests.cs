@@ -1,5 +1,5 @@
-// One short test a job of the battle's menus (shared/DESIGN.md "The jobs" 12, 13, 15-18, 20, 21),
-// each started as the game starts, then the rules those jobs rest on.
+// One short test a job of the battle's menus, each started as the game starts, then the rules
+// those jobs rest on.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,5 @@
-// The home screen's jobs, the coin shop, likes and help (shared/DESIGN.md "The jobs" 1-6, 19, 22),
-// then the rules of ads, coins and the best score that they rest on.
+// The home screen's jobs, the coin shop, likes and help, then the rules of ads, coins and the best
+// score that they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using Soomla.Store;

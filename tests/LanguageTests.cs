@@ -1,4 +1,4 @@
-// Jobs 23-25 (languages, notifications, back on home) and the localization and notification rules.
+// Languages, notifications and back on home, then the localization and notification rules.
 using System;
 using System.Text.RegularExpressions;
 using UnityEngine;

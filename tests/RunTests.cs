@@ -1,4 +1,5 @@
-// The run and what it rests on: jobs 7-11, 14 and 26 of shared/DESIGN.md, then their rules.
+// The run: scoring, rows, seasons, the tutorial, pause, play again and sounds, then the rules they
+// rest on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
