@@ -255,7 +255,7 @@ public class BattleController : MonoBehaviour
     Vector3 GetHeroPosWithTargetIndex()
     {
         Vector3 curPos = hero.transform.TransformPoint(new Vector3(-0.5f, -0.5f, 0.0f));
-        Vector3 curDp = enemies[targetRowIndex].GetPos(3) + new Vector3(-0.5f, 0.5f, 0.0f) - curPos;
+        Vector3 curDp = enemies[targetRowIndex].GetPos(EnemyRow.Idx3) + new Vector3(-0.5f, 0.5f, 0.0f) - curPos;
         return hero.transform.position + curDp;
     }
 
@@ -265,14 +265,14 @@ public class BattleController : MonoBehaviour
         List<Enemy> enemies = new List<Enemy>();
         if (hero.IsVertical())
         {
-            if (targetEnemy.IsSolid(3))
+            if (targetEnemy.IsSolid(EnemyRow.Idx3))
                 enemies.Add(targetEnemy.E3);
         }
         else
         {
-            if (targetEnemy.IsSolid(1))
+            if (targetEnemy.IsSolid(EnemyRow.Idx1))
                 enemies.Add(targetEnemy.E1);
-            if (targetEnemy.IsSolid(2))
+            if (targetEnemy.IsSolid(EnemyRow.Idx2))
                 enemies.Add(targetEnemy.E2);
         }
         return enemies;
@@ -286,17 +286,17 @@ public class BattleController : MonoBehaviour
     List<Enemy> GetSolidEnemyWithRow(EnemyRow enemyRow)
     {
         List<Enemy> enemies = new List<Enemy>();
-        if (enemyRow.IsSolid(1))
+        if (enemyRow.IsSolid(EnemyRow.Idx1))
         {
             enemies.Add(enemyRow.E1);
         }
         
-        if (enemyRow.IsSolid(2))
+        if (enemyRow.IsSolid(EnemyRow.Idx2))
         {
             enemies.Add(enemyRow.E2);
         }
 
-        if (enemyRow.IsSolid(3))
+        if (enemyRow.IsSolid(EnemyRow.Idx3))
         {
             enemies.Add(enemyRow.E3);
         }
@@ -712,7 +712,7 @@ public class BattleController : MonoBehaviour
         float newPosZ = 0f;
         if (enemies.Count > 0)
         {
-            newPosZ = enemies[enemies.Count - 1].GetPos(1).z + 1 + BrickOffset;
+            newPosZ = enemies[enemies.Count - 1].GetPos(EnemyRow.Idx1).z + BrickSize + BrickOffset;
         }
 
         var row = enemiesData.Consume(scoreValue);

@@ -22,7 +22,7 @@ public class Bootstrap : MonoBehaviour
         }
         else
         {
-            Notifications.Clear(1);
+            Notifications.Clear(Notifications.GIFT_CODE);
         }
     }
 }

@@ -84,7 +84,7 @@ public class EnemyRow
     {
         // Overshoots by 0.15 past the slot step in the direction of travel, e.g. +1 gives 1.15,
         // matching the slot spacing in GetPos.
-        float targetX = offsetValue + ((offsetValue > 0) ? 1 : -1) * 0.15f;
+        float targetX = offsetValue + ((offsetValue > 0) ? 1 : -1) * BattleController.BrickOffset;
         GameUtil.MoveXGO(BattleController.Instance, e.gameObject, 0.3f, targetX, 0.2f);
     }
     public Enemy E1
@@ -166,7 +166,7 @@ public class EnemyRow
     public Vector3 GetPos(int enemyIdx)
     {
         // Slots are 1.15 apart along x, with slot 1 at the row position.
-        return position + new Vector3((enemyIdx - 1) * 1.15f, 0, 0);
+        return position + new Vector3((enemyIdx - 1) * (BattleController.BrickSize + BattleController.BrickOffset), 0, 0);
     }
     public bool IsSolid(int enemyIdx)
     {

@@ -140,7 +140,7 @@ public class GameOverMenu : MonoBehaviour {
 		nonWinHippoPanel.SetActive(!isWinner);
 		if (!isWinner) {
 			// Coins still needed to reach 100; for example, 37 coins shows 63.
-			coinToGoText.text = (100 - Settings.GetCoin()).ToString();
+			coinToGoText.text = (TimeCtrl.HippoSpinCost - Settings.GetCoin()).ToString();
 		}
 
 		var c = GetComponentInParent<Canvas>();

@@ -268,7 +268,7 @@ public class HomeController : MonoBehaviour {
 		if (enemies.Count > 0) {
 			// The next row starts 1.15 units behind the far edge of the last row, and the first
 			// row starts at -8.
-			enemyRowPosZ = enemies[enemies.Count-1].GetPos(1).z + 1f + 0.15f;
+			enemyRowPosZ = enemies[enemies.Count-1].GetPos(EnemyRow.Idx1).z + BattleController.BrickSize + BattleController.BrickOffset;
 		}
 		
 		EnemiesData.Row row = enemiesData.Consume(1);

@@ -111,9 +111,8 @@ public class SeasonController : MonoBehaviour {
 	private void ChangeSeason(Season toSeason = Season.Invalid) {
 		oldSeason = currentSeason;
 		if (currentSeason == Season.Invalid) {
-			// Season.Invalid is compared as 0 here; a 0 toSeason means pick a random unlocked
-			// season.
-			currentSeason = (toSeason == 0) ? MathUtils.GetRandomItem<Season> (unlockedSeasons) : toSeason;
+			// An Invalid toSeason means pick a random unlocked season.
+			currentSeason = (toSeason == Season.Invalid) ? MathUtils.GetRandomItem<Season> (unlockedSeasons) : toSeason;
 			Color bgColor = GetBgColor (currentSeason);
 			colorBackground.SetStartColor (bgColor);
 			isChangeBgColorPending = false;
@@ -128,7 +127,7 @@ public class SeasonController : MonoBehaviour {
 			if (newSeasons.Count > 1) {
 				newSeasons.Remove (currentSeason);
 			}
-			currentSeason = (toSeason == 0) ? MathUtils.GetRandomItem<Season> (newSeasons) : toSeason;
+			currentSeason = (toSeason == Season.Invalid) ? MathUtils.GetRandomItem<Season> (newSeasons) : toSeason;
 			isChangeBgColorPending = true;
 			// Distance from the hero to the last placed brick, where the new season's bricks
 			// begin.

@@ -125,10 +125,10 @@ public class Settings
         PurchasableVirtualItem vgood = (PurchasableVirtualItem)StoreInfo.GetItemByItemId(c.ID);
         if (vgood.GetBalance() == 0)
         {
-            if (coins >= 100)
+            if (coins >= TimeCtrl.HippoSpinCost)
             {
                 vgood.Give(1);
-                SpendCoin(100, true);
+                SpendCoin(TimeCtrl.HippoSpinCost, true);
                 return true;
             }
             else

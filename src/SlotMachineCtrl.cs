@@ -309,7 +309,7 @@ public class SlotMachineCtrl : MonoBehaviour
 		else
 		{
 			// charge for characters that are unlocked before
-			Settings.SpendCoin(100, true);
+			Settings.SpendCoin(TimeCtrl.HippoSpinCost, true);
 
             spinedCharAnima["Jump2"].wrapMode = WrapMode.Loop;
             spinedCharAnima.Play("Jump2");

@@ -199,7 +199,7 @@ public class TimeCtrl : MonoBehaviour
 		// Only schedules when a countdown is still running.
 		if(seconds > 0)
 		{
-            Notifications.Schedule(1, seconds, LocalizeMessageSource.Instance.GetLocalized("NOTIFICATION_MESSAGE").text);
+            Notifications.Schedule(Notifications.GIFT_CODE, seconds, LocalizeMessageSource.Instance.GetLocalized("NOTIFICATION_MESSAGE").text);
 		}
 	}
 }

@@ -55,19 +55,19 @@ public class UILocalizeCtrl : MonoBehaviour
 			SetUIPos (toGoCoinText.gameObject,new Vector2 (208 , -11));
             SetUIPosWithUI(toGoLbImage, toGoCoinText.GetComponent<RectTransform>().anchoredPosition.x, toGoCoinText.preferredWidth, 34, 0);
 		} else if (language == SystemLanguage.Korean) {
-			SetUIPos (toGoLbImage.gameObject,new Vector2 (309 ,0));
+			SetUIPos (toGoLbImage.gameObject,new Vector2 (xKo,0));
 			SetUIPos (toGoCoinText.gameObject,new Vector2 (-23,-11));
 			SetUIPosWithUI(toGoCoinImage, toGoCoinText.GetComponent<RectTransform>().anchoredPosition.x, toGoCoinText.preferredWidth, 21, 0);
 		} else if (language == SystemLanguage.Chinese) { 						
-			SetUIPos (toGoCoinText.gameObject,new Vector2 (309 , -11));
+			SetUIPos (toGoCoinText.gameObject,new Vector2 (xZh, -11));
 			SetUIPosWithUI(toGoLbImage, toGoCoinText.GetComponent<RectTransform>().anchoredPosition.x, toGoCoinText.preferredWidth,10 , 0);
 			SetUIPosWithUI(toGoCoinImage, toGoCoinText.GetComponent<RectTransform>().anchoredPosition.x, toGoCoinText.preferredWidth, 200, 0);
 		} else if (language == SystemLanguage.Portuguese) {  						
-			SetUIPos (toGoLbImage.gameObject,new Vector2 (346,0));
+			SetUIPos (toGoLbImage.gameObject,new Vector2 (xPo,0));
 			SetUIPos (toGoCoinText.gameObject,new Vector2 (-150,-11));
             SetUIPosWithUI(toGoCoinImage, toGoCoinText.GetComponent<RectTransform>().anchoredPosition.x, toGoCoinText.preferredWidth, 25, 0);
 		} else {
-			SetUIPos (toGoLbImage.gameObject,new Vector2 (264,0));
+			SetUIPos (toGoLbImage.gameObject,new Vector2 (xEn,0));
 			SetUIPos (toGoCoinText.gameObject,new Vector2 (-39,-11));
             SetUIPosWithUI(toGoCoinImage, toGoCoinText.GetComponent<RectTransform>().anchoredPosition.x, toGoCoinText.preferredWidth, 25, 0);
 		}

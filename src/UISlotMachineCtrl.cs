@@ -32,7 +32,7 @@ public class UISlotMachineCtrl : MonoBehaviour
 		heroCategoryText.gameObject.SetActive(false);
 
 		// Always shows 100 here, not the player's balance.
-		coinText.text = 100.ToString();
+		coinText.text = TimeCtrl.HippoSpinCost.ToString();
 
 		EventManager.StartListening("CHARACTER_SPINED", OnCharacterSpined);
 	}
@@ -133,7 +133,7 @@ public class UISlotMachineCtrl : MonoBehaviour
 			
             EventManager.TriggerEvent("MACHINE_PRESSED", null);
             // count the coins down by the spin cost
-            Menu.Instance.CounterCoin(Settings.GetCoin(), Settings.GetCoin() - 100, 0.25f, false);
+            Menu.Instance.CounterCoin(Settings.GetCoin(), Settings.GetCoin() - TimeCtrl.HippoSpinCost, 0.25f, false);
         }
 	}
 
