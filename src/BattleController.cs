@@ -697,10 +697,7 @@ public class BattleController : MonoBehaviour
 
     Enemy CreateEnemy()
     {
-        var e = Pool.Instance.GetObject(EntityType.Enemy);
-        var enemy = e.GetComponent<Enemy>();
-
-        return enemy;
+        return Pool.Instance.GetObject(EntityType.Enemy).GetComponent<Enemy>();
     }
 
     /// <summary>

@@ -53,15 +53,12 @@ public class Billing : MonoBehaviour
         Screw.Heyzap.DestroyBanner();
         if (item is VirtualCurrencyPack)
         {
-            var pack = ((VirtualCurrencyPack)item);
-            var newCoin = pack.CurrencyAmount;
-            var currentCoin = Settings.GetCoin();
+            var pack = (VirtualCurrencyPack)item;
 
             CoinRewardedEventParams e = new CoinRewardedEventParams();
 
-            // newCoin carries the balance read here, and rewardedCoin the pack size.
-            e.newCoin = currentCoin;
-            e.rewardedCoin = newCoin;
+            e.newCoin = Settings.GetCoin();
+            e.rewardedCoin = pack.CurrencyAmount;
 
             EventManager.TriggerEvent("COIN_BOUGHT", e);
         }

@@ -39,7 +39,7 @@ public class CharacterSelector : MonoBehaviour
             models = new Character[characters.Length];
             for (int i = 0; i < characters.Length; ++i)
             {
-                GameObject model = Instantiate(characters[i].gameObject) as GameObject;
+                GameObject model = Instantiate(characters[i].gameObject);
                 model.name = characters[i].name;
                 model.transform.SetParent(transform, false);
                 GameUtil.SetLayerRecurtive(model, gameObject.layer);

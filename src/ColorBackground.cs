@@ -72,11 +72,7 @@ public class ColorBackground : MonoBehaviour {
 		// Created once. Later calls only swap in a new mesh.
 		if(bg == null)
 		{
-			bg = new GameObject(gameObject.name + " - Color Background", new System.Type[]
-			{
-				typeof(MeshFilter),
-			    typeof(MeshRenderer)
-			});
+			bg = new GameObject(gameObject.name + " - Color Background", typeof(MeshFilter), typeof(MeshRenderer));
 			// Keeps world position so the quad stays where it was computed.
 			// BattleController.Instance must exist when Start runs.
 			bg.transform.SetParent(BattleController.Instance.transform, true);

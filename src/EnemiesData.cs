@@ -47,9 +47,8 @@ public class EnemiesData
         }
         if (withExpPlay || withTutor)
         {
-            bool onlyEnemy = true;
             // One row holding only the third-slot enemy, followed by nine open rows.
-            rows.Add(new Row(!onlyEnemy, !onlyEnemy, onlyEnemy));
+            rows.Add(new Row(false, false, true));
             for (int i = 0; i < 9; ++i)
             {
                 rows.Add(new Row(true, true, true));

@@ -16,13 +16,13 @@ public class FPSDisplay : MonoBehaviour {
 		
 		int fontsize = h * 2 / 100;
 		
-		rect = new Rect(5, (float)(h - fontsize - 7), w, fontsize );
+		rect = new Rect(5, h - fontsize - 7, w, fontsize );
 		
 		style.alignment = TextAnchor.UpperLeft;
 		style.fontSize = fontsize;
 		style.normal.textColor = new Color (0.0f, 0.0f, 1.0f, 1.0f);
 		
-		rect2 = new Rect(5, (float)(h - 2 * fontsize - 14), w, fontsize);
+		rect2 = new Rect(5, h - 2 * fontsize - 14, w, fontsize);
 	}
 	
 	void Update()

@@ -35,7 +35,7 @@ public class GameObjectPool
 				obj.SetActive(false);
 				PoolEntityCtrl poolItem = obj.GetComponent<PoolEntityCtrl>();
 				if (poolItem == null) {
-						poolItem = (PoolEntityCtrl)obj.AddComponent<PoolEntityCtrl>();
+						poolItem = obj.AddComponent<PoolEntityCtrl>();
 				}
 				poolItem.EntityType = entityType;
 

@@ -143,8 +143,7 @@ public class GameOverMenu : MonoBehaviour {
 			coinToGoText.text = (TimeCtrl.HippoSpinCost - Settings.GetCoin()).ToString();
 		}
 
-		var c = GetComponentInParent<Canvas>();
-		c.GetComponent<UILocalizeCtrl>().ToGO(localizeSource.Language, string.Empty, null);
+		GetComponentInParent<Canvas>().GetComponent<UILocalizeCtrl>().ToGO(localizeSource.Language, string.Empty, null);
 	}
 	//move UI inside
 	public void Show() {
@@ -395,7 +394,6 @@ public class GameOverMenu : MonoBehaviour {
 
 		while (true) {
 			elapsed += Time.unscaledDeltaTime;
-			var currenColor = obj.color;
 			obj.color = Color.Lerp(start, end, elapsed / duration);
 			if (elapsed > duration) {
 				elapsed = 0;
@@ -409,9 +407,6 @@ public class GameOverMenu : MonoBehaviour {
 	}
 
 	IEnumerator ScaleInOut(GameObject obj, float duration) {
-		float elapsed = 0;
-		float start = 1;
-		float end = -1;
 		while (true) {
 			obj.transform.Rotate(0, -200 * Time.unscaledDeltaTime, 0, Space.World);
 			yield return null;
@@ -425,7 +420,6 @@ public class GameOverMenu : MonoBehaviour {
 	IEnumerator Rotate(GameObject obj, float duration, float delayTime = 2) {
 		duration *= 0.25f;
 		float elapsed = 0;
-		float currenDagree = 0;
 		float maxDegree = 30f;
 		float minDegree = -30f;
 		float start = 0;
@@ -564,7 +558,7 @@ public class GameOverMenu : MonoBehaviour {
 	public void OnShareButtonClicked() {
 		string url;
 		// The saved screenshot's path is passed to the tweet as the image.
-		bool isSaved = ScreenCapture.Save("screenshot.png", out url);
+		ScreenCapture.Save("screenshot.png", out url);
 		Twitter.Tweet(Twitter.ServiceType.Twitter, ShareMessage.GetShareMessage(currentHightScore), url, 0.5f, 0f);
 		GameSound.PlaySoundEffect(audioCtrl.buttonAudioSource);
 	}

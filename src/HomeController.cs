@@ -284,8 +284,7 @@ public class HomeController : MonoBehaviour {
 	Enemy CreateEnemy() {
 		GameObject eObject = brickPool.GetObject();
 		eObject.transform.SetParent(root, true);
-		Enemy e = eObject.GetComponent<Enemy>();
-		return e;
+		return eObject.GetComponent<Enemy>();
 	}
 
 	void RemoveEnemy (EnemyRow enemyRow) {

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class KeepAlive : MonoBehaviour {
 
-	public KeepAlive ()
-	{
-	}
-
 	/// <summary>
 	/// Static, so it outlives scene loads. The first instance persists and later copies destroy
 	/// themselves.

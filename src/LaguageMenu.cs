@@ -33,7 +33,7 @@ public class LaguageMenu : MonoBehaviour
 		// Rows are stacked downward from the template's position, one template height apart, in
 		// the order supportedLanguages returns.
 		foreach (SystemLanguage lanType in suport) {
-			GameObject instance = Instantiate (template) as GameObject;
+			GameObject instance = Instantiate (template);
 			instance.name = lanType.ToString ();
 			instance.transform.SetParent (transform);
 			instance.GetComponent<Text> ().text = lanType.ToString();

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 public class MathUtils
 {
-    public MathUtils()
-    {
-    }
-
     /// <summary>
     /// Returns a new array and leaves the input untouched. Each slot takes a random remaining
     /// index, so every order is equally likely.

@@ -6,7 +6,4 @@ using UnityEngine;
 /// </summary>
 public class Notifier
 {
-    public Notifier()
-    {
-    }
 }

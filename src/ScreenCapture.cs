@@ -55,20 +55,18 @@ public class ScreenCapture{
 
 		fileNotSaved = false;
 		
-		Texture2D screenshotTexture = texture;
-		
 		// ReadPixels reads from the active RenderTexture. Resetting to null returns reads to the
 		// screen.
 		RenderTexture.active = renderTexture;
-		screenshotTexture.ReadPixels(new Rect(0, 0, screenshotTexture.width, screenshotTexture.height), 0, 0);
-		screenshotTexture.Apply();
+		texture.ReadPixels(new Rect(0, 0, texture.width, texture.height), 0, 0);
+		texture.Apply();
 		RenderTexture.active = null;
 
 		Debug.Log("imagePath = " + imagePath);
 		
 		FileStream file = null;
 		try {
-			byte[] bytes = screenshotTexture.EncodeToPNG();
+			byte[] bytes = texture.EncodeToPNG();
 			file = File.Open(imagePath, FileMode.Create, FileAccess.Write, FileShare.Read);
 			file.Write(bytes, 0, bytes.Length);
 			file.Close();

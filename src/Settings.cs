@@ -9,10 +9,6 @@ using Soomla.Store;
 /// </summary>
 public class Settings
 {
-    public Settings()
-    {
-    }
-
     /// <summary>
     /// Unsaved coin change: positive when earned, negative when spent. It reaches the store only
     /// through Save.

@@ -36,7 +36,7 @@ namespace Screw
                 int value = Mathf.Clamp(Settings.CurrentVideoReward, MinRewardCoin, MaxRewardCoin);
                 if (value > MinRewardCoin)
                 {
-                    int nextCoin = value - Mathf.CeilToInt(Random.Range(0, 4)) - 1;
+                    int nextCoin = value - Random.Range(0, 4) - 1;
                     Settings.CurrentVideoReward = nextCoin;
                 }
 
