@@ -31,9 +31,9 @@ public class AutoJumpVCtrl : MonoBehaviour {
         }
 
         //断续跳动(回到原点后,重新计算起点和终点)
-        Vector3 pos = jumper.Update(Time.deltaTime);
+        Vector3 delta = jumper.Update(Time.deltaTime);
         // Only the y delta from the jumper is applied; x and z stay under other control.
-        this.transform.position += new Vector3(0, pos.y, 0);
+        this.transform.position += new Vector3(0, delta.y, 0);
         if (this.transform.position.y < originPosY)
         {
             this.transform.position = new Vector3(this.transform.position.x, originPosY, this.transform.position.z);

@@ -28,7 +28,7 @@ public class BattleController : MonoBehaviour
     private const float SceneFadeDuration = 0.25f;
 
     private const string TutorCountKey = "Tutor_Count";
-    private const int TutorCountMax = 10;
+    private const int FalseItemsPerBatch = 10;
 
     public Hero hero;
     public GameObject prefMark;
@@ -261,21 +261,21 @@ public class BattleController : MonoBehaviour
 
     List<Enemy> GetSolidEnemiesWithTargetRowIndex(int targetIdx)
     {
-        EnemyRow targetEnemy = this.enemies[targetIdx];
-        List<Enemy> enemies = new List<Enemy>();
+        EnemyRow targetRow = enemies[targetIdx];
+        List<Enemy> solidEnemies = new List<Enemy>();
         if (hero.IsVertical())
         {
-            if (targetEnemy.IsSolid(EnemyRow.Idx3))
-                enemies.Add(targetEnemy.E3);
+            if (targetRow.IsSolid(EnemyRow.Idx3))
+                solidEnemies.Add(targetRow.E3);
         }
         else
         {
-            if (targetEnemy.IsSolid(EnemyRow.Idx1))
-                enemies.Add(targetEnemy.E1);
-            if (targetEnemy.IsSolid(EnemyRow.Idx2))
-                enemies.Add(targetEnemy.E2);
+            if (targetRow.IsSolid(EnemyRow.Idx1))
+                solidEnemies.Add(targetRow.E1);
+            if (targetRow.IsSolid(EnemyRow.Idx2))
+                solidEnemies.Add(targetRow.E2);
         }
-        return enemies;
+        return solidEnemies;
     }
 
     List<Enemy> GetTargetSolidEnemies()
@@ -285,23 +285,23 @@ public class BattleController : MonoBehaviour
 
     List<Enemy> GetSolidEnemyWithRow(EnemyRow enemyRow)
     {
-        List<Enemy> enemies = new List<Enemy>();
+        List<Enemy> solidEnemies = new List<Enemy>();
         if (enemyRow.IsSolid(EnemyRow.Idx1))
         {
-            enemies.Add(enemyRow.E1);
+            solidEnemies.Add(enemyRow.E1);
         }
         
         if (enemyRow.IsSolid(EnemyRow.Idx2))
         {
-            enemies.Add(enemyRow.E2);
+            solidEnemies.Add(enemyRow.E2);
         }
 
         if (enemyRow.IsSolid(EnemyRow.Idx3))
         {
-            enemies.Add(enemyRow.E3);
+            solidEnemies.Add(enemyRow.E3);
         }
 
-        return enemies;
+        return solidEnemies;
     }
 
     void IdleHero()
@@ -319,8 +319,8 @@ public class BattleController : MonoBehaviour
     {
         tapTimeCounter = 0;
 
-        Vector3 dp = GetHeroPosWithTargetIndex();
-        hero.transform.position = new Vector3(dp.x, dp.y, hero.transform.position.z);
+        Vector3 targetPos = GetHeroPosWithTargetIndex();
+        hero.transform.position = new Vector3(targetPos.x, targetPos.y, hero.transform.position.z);
         // Both branches give 2; the rows are consumed in pairs whether the hero is vertical or
         // not.
         int skipCount = hero.IsVertical() ? 2 : 2;
@@ -334,7 +334,7 @@ public class BattleController : MonoBehaviour
         // true.
         enemies[targetRowIndex+2].UpdateOffsets();
 
-        return dp.z - hero.transform.position.z;
+        return targetPos.z - hero.transform.position.z;
     }
 
     void Update()
@@ -353,13 +353,13 @@ public class BattleController : MonoBehaviour
                 }
                 else
                 {
-                    float delatZ = UpdateHero();
-                    UpdateEnemies(delatZ);
-                    UpdateItems(delatZ);
+                    float deltaZ = UpdateHero();
+                    UpdateEnemies(deltaZ);
+                    UpdateItems(deltaZ);
 
                     ProcessTouch();
 
-                    heroDz = delatZ;
+                    heroDz = deltaZ;
                 }
 
                 break;
@@ -508,9 +508,9 @@ public class BattleController : MonoBehaviour
             }
         }
 
-        foreach (var toRm in contactedItems)
+        foreach (var item in contactedItems)
         {
-            OnHeroContactItem(toRm);
+            OnHeroContactItem(item);
         }
 
 
@@ -624,15 +624,15 @@ public class BattleController : MonoBehaviour
         for (int i = 0; i < 15; ++i)
         {
             Vector3 startPos = item.transform.position + new Vector3(UnityEngine.Random.Range(-BrickOffset, BrickOffset), UnityEngine.Random.Range(-BrickOffset, BrickOffset), UnityEngine.Random.Range(-BrickOffset, BrickOffset));
-            float shootAngle = UnityEngine.Random.Range(1f, 2f);
+            float speed = UnityEngine.Random.Range(1f, 2f);
             float angle = UnityEngine.Random.Range(0f, 360f);
-            float maxHeight = UnityEngine.Random.Range(.3f, .5f);
-            float time = UnityEngine.Random.Range(.1f, .3f);
+            float width = UnityEngine.Random.Range(.3f, .5f);
+            float height = UnityEngine.Random.Range(.1f, .3f);
             Vector3 shootDir = new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle));
 
 
             GameObject obj = Pool.Instance.GetObject(EntityType.BrokenCube);
-            obj.GetComponent<BrokenCube>().StartJump(startPos, shootDir, item.transform.position, shootAngle, maxHeight, time);
+            obj.GetComponent<BrokenCube>().StartJump(startPos, shootDir, item.transform.position, speed, width, height);
         }
     }
 
@@ -713,21 +713,21 @@ public class BattleController : MonoBehaviour
         }
 
         var row = enemiesData.Consume(scoreValue);
-        EnemyRow enemy = new EnemyRow(new Vector3(0f, 0f, newPosZ));
-        enemy.offsets = row.offsets;
+        EnemyRow enemyRow = new EnemyRow(new Vector3(0f, 0f, newPosZ));
+        enemyRow.offsets = row.offsets;
         bool hasOffset = (row.offsets[0] != 0 || row.offsets[1] != 0 || row.offsets[2] != 0);
 
         // idx is computed but never read.
         int idx = UnityEngine.Random.Range(1, 4);
-        enemy.E1 = row.b1 ? CreateEnemy() : null;
-        enemy.E2 = row.b2 ? CreateEnemy() : null;
-        enemy.E3 = row.b3 ? CreateEnemy() : null;
-        enemy.LeftMostEnemyZ = leftMostEnemyZ;
-        enemies.Add(enemy);
+        enemyRow.E1 = row.b1 ? CreateEnemy() : null;
+        enemyRow.E2 = row.b2 ? CreateEnemy() : null;
+        enemyRow.E3 = row.b3 ? CreateEnemy() : null;
+        enemyRow.LeftMostEnemyZ = leftMostEnemyZ;
+        enemies.Add(enemyRow);
 
         //add Item
         enemyRowCounter++;
-        List<Enemy> solidEnemies = GetSolidEnemyWithRow(enemy);
+        List<Enemy> solidEnemies = GetSolidEnemyWithRow(enemyRow);
         // Items are considered only on every other row and only after the first five rows. Rows
         // with offsets may hold an item only on their static enemy.
         if (enemies.Count > 5 && enemyRowCounter % 2 == 1 && !hasOffset && solidEnemies.Count > 0)
@@ -754,7 +754,7 @@ public class BattleController : MonoBehaviour
 
         }else if( enemies.Count > 5 && enemyRowCounter % 2 == 1 && hasOffset )
         {
-            Enemy staticEnemy = enemy.GetStaticEnemy();
+            Enemy staticEnemy = enemyRow.GetStaticEnemy();
             if (staticEnemy != null && ConsumeItem())
             {
                 AddItem(staticEnemy);
@@ -814,15 +814,15 @@ public class BattleController : MonoBehaviour
     }
 
     /// <summary>
-    /// Draws from a shuffled batch of TutorCountMax falses plus one true, refilled when empty, so
-    /// there is one item per 11 draws. For example, a true inserted at 4 is returned on the fifth
+    /// Draws from a shuffled batch of FalseItemsPerBatch falses plus one true, refilled when empty,
+    /// so there is one item per 11 draws. For example, a true inserted at 4 is returned on the fifth
     /// draw.
     /// </summary>
     bool ConsumeItem()
     {
         if (itemsData.Count <= 0)
         {
-            for (int i = 0; i < TutorCountMax; ++i)
+            for (int i = 0; i < FalseItemsPerBatch; ++i)
                 itemsData.Add(false);
             itemsData.Insert(UnityEngine.Random.Range(0, itemsData.Count), true);
         }

@@ -85,11 +85,11 @@ public class CharacterSelector : MonoBehaviour
         PlaceModels();
     }
 
-    public void UpdateSelected(Character selected, bool locked)
+    public void UpdateSelected(Character character, bool locked)
     {
         SelectCharacterMenu menu = Menu.Instance.SelectCharacterMenu;
-        menu.UpdateCharacterName(selected.name);
-        menu.UpdateCharacterCategory(selected.category.ToString(), Character.CategoryColor(selected.category));
+        menu.UpdateCharacterName(character.name);
+        menu.UpdateCharacterCategory(character.category.ToString(), Character.CategoryColor(character.category));
         menu.SetPlayButtonActive(!locked);
     }
 

@@ -32,11 +32,11 @@ public class CloudController : MonoBehaviour {
 		changeColorTotalTime = Camera.main.GetComponent<ColorBackground> ().blendDuration;
 		// Loads each of the six cloud models once in shuffled order; the prefab names need indices
 		// 1..6 to exist.
-		int[] cloundIndices = new[] {1, 2, 3, 4, 5, 6};
-		cloundIndices = MathUtils.Shuffle (cloundIndices);
-		for (int i = 0; i < cloundIndices.Length; i++) {
+		int[] cloudIndices = new[] {1, 2, 3, 4, 5, 6};
+		cloudIndices = MathUtils.Shuffle (cloudIndices);
+		for (int i = 0; i < cloudIndices.Length; i++) {
 			Vector3 pos = GetAddedCloudPos ();
-			GameObject cloudPrefab = (GameObject)Resources.Load ("Model/Cloud/Cloud_0" + cloundIndices [i]);
+			GameObject cloudPrefab = (GameObject)Resources.Load ("Model/Cloud/Cloud_0" + cloudIndices [i]);
 			GameObject cloud = Instantiate (cloudPrefab, pos, Quaternion.identity) as GameObject;
 			cloud.transform.SetParent (BattleController.Instance.transform, true);
 			clouds.Add (cloud);

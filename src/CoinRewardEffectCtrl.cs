@@ -38,10 +38,10 @@ public class CoinRewardEffectCtrl : MonoBehaviour {
 			Vector3 startPos = followCamera.transform.position + new Vector3(0, 0, 1.52f);
 			float speed = Random.Range(1.5f, 2) * 0.8f;
 			// Random angles run from 0 to 360, but Mathf.Cos and Mathf.Sin take radians.
-			float alpha = Random.Range(0, 360);
+			float angle = Random.Range(0, 360);
 			float w = Random.Range(0.7f, 1.1f);
 			float h = Random.Range(0.4f, 0.6f);
-			Vector3 direction = new Vector3(Mathf.Cos(alpha), 0, Mathf.Sin(alpha));
+			Vector3 direction = new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle));
 			GameObject iCube = Pool.Instance.GetObject(EntityType.GiftCoin);
 			iCube.transform.position = startPos;
 			iCube.GetComponent<GiftCoinCtrl>().StartJump(direction, speed, w, h);

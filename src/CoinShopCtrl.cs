@@ -49,8 +49,8 @@ public class CoinShopCtrl : MonoBehaviour {
 	}
 
 	private void SetPosXUI(GameObject obj, float x) {
-		Vector2 to = obj.GetComponent<RectTransform>().anchoredPosition;
-		obj.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, to.y);
+		Vector2 current = obj.GetComponent<RectTransform>().anchoredPosition;
+		obj.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, current.y);
 	}
 	
 	/// <summary>

@@ -11,7 +11,7 @@ public class EnemiesData
 {
     const int ScoreRangeHard2 = 20;
     List<Row> rows;
-    int sc1, sc2;
+    int horizontalRun, verticalRun;
     int scoreAddHard2;
     bool wasAddFirstDynamic;
     int scoreToAddFirstDynamic;
@@ -110,8 +110,8 @@ public class EnemiesData
             }
         }
 
-        // sc1 and sc2 are fields, so the run counts carry over across patterns. A run longer than
-        // 3 or 4 even rows of the same kind is broken by flipping the row.
+        // horizontalRun and verticalRun are fields, so the run counts carry over across patterns. A
+        // run longer than 3 or 4 even rows of the same kind is broken by flipping the row.
         for (int i = 0; i < rows.Count; i++)
         {
             if (i % 2 == 0)
@@ -119,10 +119,10 @@ public class EnemiesData
                 Row row = rows[i];
                 if (row.b1 || row.b2)
                 {
-                    ++sc1;
-                    if (sc1 > UnityEngine.Random.Range(3, 5))
+                    ++horizontalRun;
+                    if (horizontalRun > UnityEngine.Random.Range(3, 5))
                     {
-                        sc1 = 0;
+                        horizontalRun = 0;
                         row.b1 = false;
                         row.b2 = false;
                         if (!row.b3)
@@ -133,15 +133,15 @@ public class EnemiesData
                 }
                 else
                 {
-                    sc1 = 0;
+                    horizontalRun = 0;
                 }
 
                 if (row.b3)
                 {
-                    ++sc2;
-                    if (sc2 > UnityEngine.Random.Range(3, 5))
+                    ++verticalRun;
+                    if (verticalRun > UnityEngine.Random.Range(3, 5))
                     {
-                        sc2 = 0;
+                        verticalRun = 0;
                         row.b3 = false;
                         if (!row.b1 && !row.b2)
                         {
@@ -163,7 +163,7 @@ public class EnemiesData
                 }
                 else
                 {
-                    sc2 = 0;
+                    verticalRun = 0;
                 }
             }
         }

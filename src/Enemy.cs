@@ -6,8 +6,8 @@ public class Enemy : Entity
     bool contactEffecting;
     GameObject mark;
 
-    float _t;
-    float TT = 0.2f;
+    float contactEffectTime;
+    float contactEffectDuration = 0.2f;
 
     /// <summary>
     /// The mark is created once per enemy and then only toggled, so pooled reuse does not create
@@ -40,7 +40,7 @@ public class Enemy : Entity
     {
         mark.SetActive(true);
         contactEffecting = true;
-        _t = 0;
+        contactEffectTime = 0;
         UtilsAction.Action[] actions = new UtilsAction.Action[] {
 	        new UtilsAction.Move(transform, transform.position - new Vector3(0, 0.15f, 0), 0.2f, UtilsAction.quartEaseIn),
         	new UtilsAction.Move(transform, transform.position + new Vector3(0, 0.05f, 0), 0.35f, UtilsAction.quadraticOut)
@@ -51,16 +51,16 @@ public class Enemy : Entity
     {
         if (contactEffecting)
         {
-            _t += Time.deltaTime;
-            if (_t >= TT)
+            contactEffectTime += Time.deltaTime;
+            if (contactEffectTime >= contactEffectDuration)
             {
-                _t = TT;
+                contactEffectTime = contactEffectDuration;
                 contactEffecting = false;
             }
-            _t = Mathf.Min(_t, TT);
-            // A full sine period over TT, so dy goes negative, then positive, and ends near zero.
-            // It is added every frame.
-            float dy = 0.15f * Mathf.Sin(_t * 2 * Mathf.PI / TT + Mathf.PI);
+            contactEffectTime = Mathf.Min(contactEffectTime, contactEffectDuration);
+            // A full sine period over contactEffectDuration, so dy goes negative, then positive, and
+            // ends near zero. It is added every frame.
+            float dy = 0.15f * Mathf.Sin(contactEffectTime * 2 * Mathf.PI / contactEffectDuration + Mathf.PI);
             transform.position += new Vector3(0, dy, 0);
         }
     }

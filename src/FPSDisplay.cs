@@ -4,25 +4,26 @@ public class FPSDisplay : MonoBehaviour {
 	
 	float deltaTime = 0.0f;
 	private GUIStyle style;
-	private Rect rect;
-	private Rect rect2;
+	private Rect fpsRect;
+	private Rect qualityRect;
 	
 	void Awake () {
 		// The text is sized at 2% of the screen height, read once here; later resolution changes
-		// are ignored. For h = 1080, fontsize is 21, rect sits at y 1052 and rect2 at y 1024.
+		// are ignored. For h = 1080, fontsize is 21, fpsRect sits at y 1052 and qualityRect at
+		// y 1024.
 		int w = Screen.width, h = Screen.height;
 		
 		style = new GUIStyle();
 		
 		int fontsize = h * 2 / 100;
 		
-		rect = new Rect(5, h - fontsize - 7, w, fontsize );
+		fpsRect = new Rect(5, h - fontsize - 7, w, fontsize );
 		
 		style.alignment = TextAnchor.UpperLeft;
 		style.fontSize = fontsize;
 		style.normal.textColor = new Color (0.0f, 0.0f, 1.0f, 1.0f);
 		
-		rect2 = new Rect(5, h - 2 * fontsize - 14, w, fontsize);
+		qualityRect = new Rect(5, h - 2 * fontsize - 14, w, fontsize);
 	}
 	
 	void Update()
@@ -37,7 +38,7 @@ public class FPSDisplay : MonoBehaviour {
 		float msec = deltaTime * 1000.0f;
 		float fps = 1.0f / deltaTime;
 		string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
-		GUI.Label(rect, text, style);
-		GUI.Label(rect2, string.Format("Quality level {0}", QualitySettings.GetQualityLevel()), style);
+		GUI.Label(fpsRect, text, style);
+		GUI.Label(qualityRect, string.Format("Quality level {0}", QualitySettings.GetQualityLevel()), style);
 	}
 }

@@ -24,9 +24,9 @@ public class FontCacher : MonoBehaviour {
 	/// Glyphs are cached at the size the canvas actually renders, so size is multiplied by the
 	/// canvas scale factor; for example, size 40 at scale 1.5 caches size 60.
 	/// </summary>
-	IEnumerator Cache(CacheFont font) {
+	IEnumerator Cache(CacheFont cache) {
 		var scaleFactor = GetComponent<Canvas>().scaleFactor;
-		font.font.RequestCharactersInTexture(font.characters, (int)(font.size * scaleFactor), font.style);
+		cache.font.RequestCharactersInTexture(cache.characters, (int)(cache.size * scaleFactor), cache.style);
 		yield return null;
 	}
 }

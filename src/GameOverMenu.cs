@@ -39,7 +39,7 @@ public class GameOverMenu : MonoBehaviour {
 	public Image coinPlusBackGroundImage;
 	private Vector2 coinValuePanelPos, coinPlusPanelPos, watchToEarnPanelPos, goPanelPos, playAgainPanelPos;
 	private float canvasWidth;
-	private int currentHightScore; 
+	private int lastScore; 
 
 	/// <summary>
 	/// The play-again panel and its first two children start fully transparent, so StartAnimateShow
@@ -92,7 +92,7 @@ public class GameOverMenu : MonoBehaviour {
 	void OnEnable() {
 		RefreshUI();
 		StartCoroutine(FadeInOut(watchImage, 0.5f));
-		StartCoroutine(ScaleInOut(askObj, 2f));
+		StartCoroutine(Spin(askObj, 2f));
 		StartCoroutine(LerpColor(coinPlusBackGroundImage, 0.5f));
 	}
 
@@ -162,7 +162,7 @@ public class GameOverMenu : MonoBehaviour {
 		RefreshUI();
 		Show();
 
-		currentHightScore = newScore; 
+		lastScore = newScore; 
 
 		score = Menu.Instance.InGameMenu.scoreText;
 		coin = Menu.Instance.InGameMenu.coinText;
@@ -285,7 +285,7 @@ public class GameOverMenu : MonoBehaviour {
 		yield return new WaitForSeconds(0.2f);
 
 		StartCoroutine(Move(coinPlusPanel, coinPlusPanelPos, 0.8f, 0.3f));
-		StartCoroutine(WaitChirld());
+		StartCoroutine(FollowCoinPlusPanel());
 		StartCoroutine(Move(watchToEarnPanel, watchToEarnPanelPos, 0.35f, 0f));
 		StartCoroutine(Move(goPanel, goPanelPos, 0.35f, 0.15f));
 		StartCoroutine(Scale(bottomPanel, 0.8f, 1.4f));
@@ -406,7 +406,7 @@ public class GameOverMenu : MonoBehaviour {
 		} 
 	}
 
-	IEnumerator ScaleInOut(GameObject obj, float duration) {
+	IEnumerator Spin(GameObject obj, float duration) {
 		while (true) {
 			obj.transform.Rotate(0, -200 * Time.unscaledDeltaTime, 0, Space.World);
 			yield return null;
@@ -455,7 +455,7 @@ public class GameOverMenu : MonoBehaviour {
 	/// Waits until the coin-plus panel is within half its width of x = 0, then keeps the coin-value
 	/// panel against its left side until it reaches its resting place.
 	/// </summary>
-	IEnumerator WaitChirld() {
+	IEnumerator FollowCoinPlusPanel() {
 		var width = coinPlusPanel.GetComponent<RectTransform>().rect.width;
 		while (coinPlusPanel.GetComponent<RectTransform>().anchoredPosition.x > width / 2) 
 			yield return null;
@@ -559,7 +559,7 @@ public class GameOverMenu : MonoBehaviour {
 		string url;
 		// The saved screenshot's path is passed to the tweet as the image.
 		ScreenCapture.Save("screenshot.png", out url);
-		Twitter.Tweet(Twitter.ServiceType.Twitter, ShareMessage.GetShareMessage(currentHightScore), url, 0.5f, 0f);
+		Twitter.Tweet(Twitter.ServiceType.Twitter, ShareMessage.GetShareMessage(lastScore), url, 0.5f, 0f);
 		GameSound.PlaySoundEffect(audioCtrl.buttonAudioSource);
 	}
 

@@ -125,7 +125,7 @@ public class GameUtil
     /// </summary>
     static IEnumerator StartRotateGO(GameObject obj, Vector3 axis, float deltaAngle, float duration, Func<float, float> easeFunc)
     {
-        float preAlphaCounter = 0f;
+        float appliedAngle = 0f;
         float t = 0f;
         while (t < duration)
         {
@@ -133,9 +133,9 @@ public class GameUtil
             // Clamping makes the last frame evaluate the ease at exactly 1.
             t = Mathf.Min(duration, t);
             float angleCounter = deltaAngle * Mathf.Min(easeFunc(t / duration), 1);
-            float da = angleCounter - preAlphaCounter;
+            float da = angleCounter - appliedAngle;
 
-            preAlphaCounter = angleCounter;
+            appliedAngle = angleCounter;
             // TransformPoint(Vector3.zero) is the object's own world position, so it turns in
             // place about axis.
             obj.transform.RotateAround(obj.transform.TransformPoint(Vector3.zero), axis, da);

@@ -51,11 +51,11 @@ public class GiftBoxCtrl : MonoBehaviour {
 		Vector3 toLocalPos = giftObject.transform.localPosition;
 		// PlayCounter gifts are drawn at 0.65 scale, and every later scale step is multiplied by
 		// this factor.
-		float ss = TimeCtrl.CurrentGiftType == TimeCtrl.GiftType.PlayCounter ? 0.65f : 1;
+		float giftScale = TimeCtrl.CurrentGiftType == TimeCtrl.GiftType.PlayCounter ? 0.65f : 1;
 		
 		giftObject.transform.localPosition = new Vector3(1, toLocalPos.y, toLocalPos.z);
 
-		giftObject.transform.localScale = new Vector3(ss, ss, ss);
+		giftObject.transform.localScale = new Vector3(giftScale, giftScale, giftScale);
 
 		giftMat.SetFloat("_Alpha", 1);
 
@@ -64,7 +64,7 @@ public class GiftBoxCtrl : MonoBehaviour {
 		yield return new WaitForSeconds(0.4f + 0.4f);
 
 
-		GameUtil.ScaleGO(this, giftObject, 0.1f, new Vector3(0.95f * ss, 0.95f * ss, 0.95f * ss), 0);
+		GameUtil.ScaleGO(this, giftObject, 0.1f, new Vector3(0.95f * giftScale, 0.95f * giftScale, 0.95f * giftScale), 0);
 
 		yield return new WaitForSeconds(0.1f);
 
@@ -82,10 +82,10 @@ public class GiftBoxCtrl : MonoBehaviour {
 			Vector3 startPos = giftObject.transform.position + new Vector3(-0.6f, -0.15f, 0)
 				+ new Vector3(Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f), Random.Range(-0.15f, 0.15f));
 			float speed = Random.Range(1.5f, 2) * 0.8f;
-			float alpha = Random.Range(0, 360);
+			float angle = Random.Range(0, 360);
 			float w = Random.Range(0.7f, 1.1f);
 			float h = Random.Range(0.4f, 0.6f);
-			Vector3 direction = new Vector3(Mathf.Cos(alpha), 0, Mathf.Sin(alpha));
+			Vector3 direction = new Vector3(Mathf.Cos(angle), 0, Mathf.Sin(angle));
 			GameObject iCube = Pool.Instance.GetObject(EntityType.GiftCoin);
 			iCube.transform.position = startPos;
 			iCube.GetComponent<GiftCoinCtrl>().StartJump(direction, speed, w, h);

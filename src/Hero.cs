@@ -108,10 +108,10 @@ public class Hero : MonoBehaviour
         jumpAnimation = character.GetComponent<Animation>();
         // Sets the animation speed so a clip plays exactly once per jump. At base speed a jump
         // takes 2.3 / 4.5 ≈ 0.51 s.
-        float l1 = JumpSizeV.x / (SpeedV + bonusSpeed);
-        float l2 = JumpSizeH.x / (SpeedH + bonusSpeed);
-        jumpAnimation[AnimationStateV].speed = jumpAnimation[AnimationStateV].length / l1;
-        jumpAnimation[AnimationStateH].speed = jumpAnimation[AnimationStateH].length / l2;
+        float jumpDurationV = JumpSizeV.x / (SpeedV + bonusSpeed);
+        float jumpDurationH = JumpSizeH.x / (SpeedH + bonusSpeed);
+        jumpAnimation[AnimationStateV].speed = jumpAnimation[AnimationStateV].length / jumpDurationV;
+        jumpAnimation[AnimationStateH].speed = jumpAnimation[AnimationStateH].length / jumpDurationH;
     }
 
     void OnCharacterSelected(EventManager.EventParams param)

@@ -88,13 +88,13 @@ public class HomeController : MonoBehaviour {
 		
 		// Left most Z
 		Plane leftPlane = CameraUtils.LeftPlane(Camera.main);
-		Vector3 out1;
+		Vector3 hit;
 		// A ray along -z at height 2.3 is hit against the camera's left plane to find where rows
 		// leave view. It falls back to z = -10 if the ray misses.
 		Ray ray = new Ray(new Vector3(0, 2.3f, 0), -Vector3.forward);
 		leftMostEnemyZ = -10f;
-		if (CameraUtils.Intersect(leftPlane, ray, out out1)) {
-			leftMostEnemyZ = out1.z;
+		if (CameraUtils.Intersect(leftPlane, ray, out hit)) {
+			leftMostEnemyZ = hit.z;
 		}
 		
 		// Add the clouds to the world

@@ -12,10 +12,10 @@ public class Jump3D{
 	/// The horizontal step follows direction. The vertical step then overwrites the y component.
 	/// </summary>
 	public Vector3 Update(float dt){
-		Vector2 dy = jump2D.update(dt);
-		Vector3 dr = dy.x * direction;
-		dr.y = dy.y;
-		return dr;
+		Vector2 step2D = jump2D.update(dt);
+		Vector3 step = step2D.x * direction;
+		step.y = step2D.y;
+		return step;
 	}
 
 	public void Start(Vector3 direction){

@@ -16,7 +16,7 @@ public class LocalizeMessageSource : ScriptableObject
         /// </summary>
         public Message GetLocalized(SystemLanguage language, SystemLanguage defaultLanguage)
         {
-            Message msg = null;
+            Message fallback = null;
             foreach (Message m in messages)
             {
                 if (m.language == language)
@@ -25,10 +25,10 @@ public class LocalizeMessageSource : ScriptableObject
                 }
                 else if (m.language == defaultLanguage)
                 {
-                    msg = m;
+                    fallback = m;
                 }
             }
-            return msg;
+            return fallback;
         }
     }
 

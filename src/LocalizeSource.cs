@@ -83,15 +83,15 @@ public class LocalizedTerm
     /// </summary>
     public LocalizedItem GetLocalizedItem(SystemLanguage language, SystemLanguage defaultLanguage, out SystemLanguage effective)
     {
-        LocalizedItem i = null;
+        LocalizedItem fallback = null;
         effective = language;
         foreach (LocalizedItem t in items)
         {
             if (t.language == language) return t;
-            if (t.language == defaultLanguage) i = t;
+            if (t.language == defaultLanguage) fallback = t;
         }
 
         effective = defaultLanguage;
-        return i;
+        return fallback;
     }
 }

@@ -15,7 +15,7 @@ public class Localizer : MonoBehaviour
     {
         if (instance != null) return;
         instance = this;
-        language = Something(Application.systemLanguage);
+        language = FoldChinese(Application.systemLanguage);
         source.Language = language;
         LocalizeMessageSource.Instance.Language = language;
     }
@@ -24,7 +24,7 @@ public class Localizer : MonoBehaviour
     /// Folds the Simplified and Traditional variants into Chinese, so a single set of Chinese
     /// assets covers all three.
     /// </summary>
-    static SystemLanguage Something(SystemLanguage lang){
+    static SystemLanguage FoldChinese(SystemLanguage lang){
         return (lang == SystemLanguage.Chinese || lang == SystemLanguage.ChineseSimplified || lang == SystemLanguage.ChineseTraditional) ? SystemLanguage.Chinese: lang;
     }
 
@@ -32,7 +32,7 @@ public class Localizer : MonoBehaviour
     {
         get { return instance.source.Language; }
         set { 
-			instance.language = Something(value);
+			instance.language = FoldChinese(value);
 			instance.source.Language = instance.language;
 			LocalizeMessageSource.Instance.Language = instance.language;
 		}

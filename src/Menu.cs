@@ -67,9 +67,9 @@ public class Menu : MonoBehaviour {
 	void DoCoinBonusEffect (EventManager.EventParams param) {
 		// Both subscribed events must be raised with CoinRewardedEventParams, otherwise this cast
 		// throws InvalidCastException.
-		CoinRewardedEventParams param1 = (CoinRewardedEventParams)param;
+		CoinRewardedEventParams rewardParams = (CoinRewardedEventParams)param;
 
-		TimeCtrl.BonusCoin = param1.rewardedCoin;
+		TimeCtrl.BonusCoin = rewardParams.rewardedCoin;
 		this.StartCoroutine (StartBonusCoinEffect());
 
 		GameOverMenu.RefreshUI();

@@ -74,9 +74,9 @@ public class ScreenFadeCtrl : MonoBehaviour
             Color color = bg.color;
             // Unscaled time, so fades run while paused. With duration 0.5, alpha changes by 2 per
             // second.
-            float ddt = dir * Time.unscaledDeltaTime / duration;
+            float alphaStep = dir * Time.unscaledDeltaTime / duration;
 
-            color.a += ddt;
+            color.a += alphaStep;
 
             // Crossing 1 either reverses the fade (INOUT) or stops it. The clamp below keeps alpha
             // inside 0..1.

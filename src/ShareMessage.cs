@@ -60,7 +60,7 @@ public class ShareMessage : MonoBehaviour {
 	private string GetMessage(SystemLanguage lang, RuntimePlatform platform)
 	{
 		Message english = null;
-		Message selectedLanguage = null;
+		Message selectedMessage = null;
 		
 		// Stops at the first language match. English is remembered only if it appears before that
 		// match.
@@ -71,18 +71,18 @@ public class ShareMessage : MonoBehaviour {
 			
 			if(message.language == lang)
 			{
-				selectedLanguage = message;
+				selectedMessage = message;
 				break;
 			}
 		}
 		
 		// With neither a match nor English, this stays null and the access below throws.
-		selectedLanguage = selectedLanguage == null ? english : selectedLanguage;
+		selectedMessage = selectedMessage == null ? english : selectedMessage;
 		
 		if (platform == RuntimePlatform.Android) {
-			return selectedLanguage.androidMessage;
+			return selectedMessage.androidMessage;
 		}
 		
-		return selectedLanguage.iOSMessage;
+		return selectedMessage.iOSMessage;
 	}
 }

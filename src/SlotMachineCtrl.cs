@@ -121,16 +121,13 @@ public class SlotMachineCtrl : MonoBehaviour
 	/// </summary>
 	float EaseRotateFunc(float t)
 	{
-		float sinA = rotateEaseP;
-		float sinB = rotateEaseA;
-
-		if(t < sinA)
+		if(t < rotateEaseP)
 		{
-			return Mathf.Sin(Mathf.PI/2f*t/sinA)*sinB;
+			return Mathf.Sin(Mathf.PI/2f*t/rotateEaseP)*rotateEaseA;
 		}
 		else
 		{
-			return sinB + (1-sinB)*0.5f*(1+Mathf.Sin(Mathf.PI*(t-sinA)/(1-sinA) - Mathf.PI/2f));
+			return rotateEaseA + (1-rotateEaseA)*0.5f*(1+Mathf.Sin(Mathf.PI*(t-rotateEaseP)/(1-rotateEaseP) - Mathf.PI/2f));
 		}
 	}
 
@@ -220,10 +217,10 @@ public class SlotMachineCtrl : MonoBehaviour
 
 		// Whole turns only, so the final stop is set by groupIdx alone. Example: P=0.486,
 		// spinTime=12 gives floor(0.486*12*5/3.5)=floor(8.33)=8 turns.
-		float kA = Mathf.Floor(rotateEaseP*spinTime*360f*5f/(3.5f)/360f);
+		float turns = Mathf.Floor(rotateEaseP*spinTime*360f*5f/(3.5f)/360f);
 		// Each rarity group sits 90 degrees apart on the slot, so the extra 90*groupIdx lands on
 		// the picked group.
-		float angle = 360f*kA + 90*groupIdx;
+		float angle = 360f*turns + 90*groupIdx;
 		StartCoroutine(StartRotateMachine(angle, spinTime));
 
         yield return new WaitForSeconds(spinTime + 1.5f);
@@ -325,7 +322,7 @@ public class SlotMachineCtrl : MonoBehaviour
 	{
 		audioCtrl.OnSpinPassOneSlot();
 
-		float preAlphaCounter = 0;
+		float appliedAngle = 0;
 		float soundCounter = 0f;
 		float t = 0f;
 		// The axis is captured once so it stays fixed while the slot turns.
@@ -339,8 +336,8 @@ public class SlotMachineCtrl : MonoBehaviour
 			float angleCounter = Mathf.Min(deltaAngle*EaseRotateFunc(t/duration), deltaAngle);
 
 			// Rotation is applied as a per-frame delta because RotateAround is relative.
-			float da = angleCounter - preAlphaCounter;
-			preAlphaCounter = angleCounter;
+			float da = angleCounter - appliedAngle;
+			appliedAngle = angleCounter;
 
 			slotObj.transform.RotateAround(slotObj.transform.position, axis, da);
             

@@ -84,23 +84,23 @@ public class TimeCtrl : MonoBehaviour
 
 	public static int ConsumeGift()
 	{
-		// Shadows the static bonusCoin; the property is not set here.
-		int bonusCoin = 0;
+		// The static bonusCoin is not set here.
+		int coins = 0;
 
 		if(currentGiftType == GiftType.TimeCounter)
 		{
 			PlayerPrefs.SetString(LastGiftTimeKey, DateTime.Now.Ticks.ToString());
 			// Random.Range with ints excludes its max, hence the + 1: 75 to 135 coins here, 14 to 19
 			// below.
-			bonusCoin = UnityEngine.Random.Range(TimeCounterBonusCoinMin, TimeCounterBonusCoinMax + 1);
+			coins = UnityEngine.Random.Range(TimeCounterBonusCoinMin, TimeCounterBonusCoinMax + 1);
 		}
 		else if(currentGiftType == GiftType.PlayCounter)
 		{
 			Settings.SetGiftPlayCounter(0);
-			bonusCoin = UnityEngine.Random.Range(PlayCounterBonusCoinMin, PlayCounterBonusCoinMax + 1);
+			coins = UnityEngine.Random.Range(PlayCounterBonusCoinMin, PlayCounterBonusCoinMax + 1);
 		}
 
-		return bonusCoin;
+		return coins;
 	}
 
 	/// <summary>

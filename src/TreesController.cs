@@ -126,10 +126,10 @@ public class TreesController : MonoBehaviour {
 		} 
 		// The pool returns an object of the current treeType, so SetUpTreeType must run before any
 		// tree is added.
-		GameObject firstTree = Pool.Instance.GetObject (treeType);
-		trees.Add (firstTree);
-		firstTree.transform.position = new Vector3(treePosXY.x, treePosXY.y, newPz);
-		firstTree.transform.rotation = Quaternion.Euler(0, rotate, 0);
+		GameObject newTree = Pool.Instance.GetObject (treeType);
+		trees.Add (newTree);
+		newTree.transform.position = new Vector3(treePosXY.x, treePosXY.y, newPz);
+		newTree.transform.rotation = Quaternion.Euler(0, rotate, 0);
 
 		//Randomly scale the left spring trees
 		if (treeType == EntityType.SpringTree) {
@@ -149,13 +149,13 @@ public class TreesController : MonoBehaviour {
 			} else if (scale > 1 && scale <= 1.2f) {
 				fixShift = new Vector3 (-.3f, 0, 0);
 			}
-			firstTree.transform.position += fixShift;
-			firstTree.transform.localScale = new Vector3 (scale, scale, scale);
+			newTree.transform.position += fixShift;
+			newTree.transform.localScale = new Vector3 (scale, scale, scale);
 		} else if (treeType == EntityType.SeaTree) {
 			//Shrink the right sea trees
 			if (!isLeft) {
 				float scale = 0.9f;
-				firstTree.transform.localScale = new Vector3 (scale, scale, scale);
+				newTree.transform.localScale = new Vector3 (scale, scale, scale);
 			}
 		}
 	}

@@ -164,13 +164,13 @@ public class UtilsAction
         float speed = 1.0f / time;
         // Holds the running angle rather than reading localEulerAngles back, which Unity may
         // normalise into 0..360.
-        Vector3 deltaAngle = fromAngle;
+        Vector3 angle = fromAngle;
 
         while (percent < 1)
         {
             percent += speed * Time.deltaTime;
-            deltaAngle = Vector3.Lerp(deltaAngle, toAngle, percent);
-            origin.localEulerAngles = deltaAngle;
+            angle = Vector3.Lerp(angle, toAngle, percent);
+            origin.localEulerAngles = angle;
             yield return null;
         }
     }

@@ -11,7 +11,7 @@ namespace Screw
         private const int InterstitialFrenquency = 5;
         private const int IncentivizedFrenquency = 4;
 
-        private static int counter = 0;
+        private static int interstitialCounter = 0;
         private static int incentivizedCounter = 0;
 
         public static void Start()
@@ -86,14 +86,14 @@ namespace Screw
         /// </summary>
         public static void CountAndShowInterstitial()
         {
-            counter++;
+            interstitialCounter++;
             if (!HZInterstitialAd.IsAvailable())
             {
                 HZInterstitialAd.Fetch();
             }
             else
             {
-                if (counter % InterstitialFrenquency == 0 && HZInterstitialAd.IsAvailable())
+                if (interstitialCounter % InterstitialFrenquency == 0 && HZInterstitialAd.IsAvailable())
                 {
                     HZInterstitialAd.Show();
                     HZInterstitialAd.Fetch();
@@ -108,7 +108,7 @@ namespace Screw
 
         public static void ResetInterstitialCounter()
         {
-            counter = 0;
+            interstitialCounter = 0;
         }
 
         static void LoadIncentivized()
